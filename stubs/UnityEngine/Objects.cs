@@ -3,6 +3,7 @@
 using System;
 using System.Collections;
 using System.Collections.Generic;
+using System.Reflection;
 
 namespace UnityEngine
 {
@@ -78,6 +79,7 @@ namespace UnityEngine
         {
             var component = (Component)Activator.CreateInstance(type, true);
             component.gameObject = this;
+            if (component is MonoBehaviour) Deserialize(component);
             components.Add(component);
             if (live) component.Activate();
             return component;
@@ -110,6 +112,19 @@ namespace UnityEngine
                 if (c != null) return c;
             }
             return default(T);
+        }
+
+        // As Unity's serializer leaves a script: its public strings, arrays, lists and [Serializable] objects are never null.
+        static void Deserialize(object script)
+        {
+            foreach (var f in script.GetType().GetFields(BindingFlags.Instance | BindingFlags.Public))
+            {
+                var type = f.FieldType;
+                if (f.GetValue(script) != null || typeof(Object).IsAssignableFrom(type) || typeof(Delegate).IsAssignableFrom(type)) continue;
+                if (type == typeof(string)) f.SetValue(script, "");
+                else if (type.IsArray) f.SetValue(script, Array.CreateInstance(type.GetElementType(), 0));
+                else if (type.IsSerializable && !type.IsAbstract && type.GetConstructor(Type.EmptyTypes) != null) f.SetValue(script, Activator.CreateInstance(type));
+            }
         }
 
         // Calls the method of that name on every script of this object.

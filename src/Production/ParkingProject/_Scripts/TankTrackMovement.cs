@@ -15,7 +15,7 @@ public class TankTrackMovement : MonoBehaviour {
 	void Start () {
         rb = GetComponentInParent<Rigidbody>();
         rbTransform = rb.transform;
-        yInit = mr[0].material.mainTextureOffset.x;
+        yInit = mr[0].material.mainTextureOffset.y;
 	}
 	
 	// Update is called once per frame

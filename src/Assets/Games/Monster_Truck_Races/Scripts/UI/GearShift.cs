@@ -93,7 +93,8 @@ public class GearShift : MonoBehaviour
 
     void onValueChanged(int value)
     {
-        
+        SetGear(value);
+        SetGearImages(value);
     }
 
     public void SetGearImages(int value)

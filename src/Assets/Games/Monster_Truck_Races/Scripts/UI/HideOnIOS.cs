@@ -13,7 +13,7 @@ public class HideOnIOS : MonoBehaviour
     }
 
     void Validate (){
-
+        if (Application.platform == RuntimePlatform.IPhonePlayer) gameObject.SetActive(false);
     }
 
 }

@@ -1,0 +1,8 @@
+namespace WelbeVel
+{
+    public class LoadingScreen : Singleton<LoadingScreen>
+    {
+        // False once the player bought no ads.
+        public bool EnableAd = true;
+    }
+}

@@ -1,0 +1,10 @@
+using UnityEngine;
+
+public class LevelManager : MonoBehaviour
+{
+    public enum Difficulty
+    {
+        easy,
+        hard
+    }
+}
