@@ -80,16 +80,20 @@ namespace UnityEngine
                 Contact(pair[0], "OnTriggerStay", pair[1]);
                 Contact(pair[1], "OnTriggerStay", pair[0]);
             }
-            var scripts = Scripts();
-            foreach (var script in scripts)
+            // Scripts woken during a Start start in the same frame.
+            for (bool started = true; started;)
             {
-                if (!script.started && script.isActiveAndEnabled)
+                started = false;
+                foreach (var script in Scripts())
                 {
-                    script.started = true;
-                    Send(script, "Start", null);
+                    if (!script.started && script.isActiveAndEnabled)
+                    {
+                        script.started = started = true;
+                        Send(script, "Start", null);
+                    }
                 }
             }
-            foreach (var script in scripts)
+            foreach (var script in Scripts())
             {
                 if (script.started && script.isActiveAndEnabled) Send(script, "Update", null);
             }

@@ -14,6 +14,6 @@ public class TimerUI : MonoBehaviour
         {
             time = Mathf.Max(time - Time.deltaTime, 0);
         }
-        text.text = UtilityFunctions.FormatedToTime((long)(time * 1000));
+        text.text = UtilityFunctions.FormatedToTime(Mathf.RoundToInt(time * 1000));
     }
 }
