@@ -236,6 +236,7 @@ public static class Scenes
             social.leaderboards.Add(new SocialManager.Leaderboard { name = prefix + "0", id = "board_" + prefix + "_1" });
         }
         var iap = Add<IAPManagers>("IAPManagers");
+        iap.failPurchaseMenu = 7;
         foreach (var id in new[] { "coins_pack", "money_pack", "no_ads", "sports_car" })
         {
             iap.products.Add(new vg_IAPManagers.IAPProduct { productID = id, readableName = id, productType = id == "coins_pack" ? ProductType.Consumable : ProductType.NonConsumable });

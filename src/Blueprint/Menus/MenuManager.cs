@@ -97,7 +97,7 @@ namespace WelbeVel.Menus
                 return;
             }
             CloseMenu(history[history.Count - 1]);
-            if (history.Count > 0)
+            if (history.Count > 0 && !menus[history[history.Count - 1]].menu.activeSelf)
             {
                 OpenMenu(history[history.Count - 1], false, false);
             }
