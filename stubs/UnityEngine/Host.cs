@@ -230,15 +230,9 @@ namespace UnityEngine
             return new[] { go }.Concat(go.transform.children.SelectMany(c => Subtree(c.gameObject)));
         }
 
+        // The game destroys whole objects only.
         static void DestroyNow(Object o)
         {
-            if (o is Component component)
-            {
-                component.Deactivate(true);
-                component.gameObject.components.Remove(component);
-                component.destroyed = true;
-                return;
-            }
             var go = (GameObject)o;
             if (go.destroyed) return;
             var all = Subtree(go).ToList();
