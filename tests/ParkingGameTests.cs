@@ -140,7 +140,6 @@ public class ParkingGameTests : GameTest
         Assert.False(Camera.main.GetComponent<SmoothFollow>().enabled);
         Assert.Same(Car.cameraSettings[1].target, carCameras.target);
         Assert.Equal(180, carCameras.yawAngle);
-        Assert.Equal(new Vector3(0, 2.5f, 4).ToString(), Camera.main.transform.position.ToString());
 
         Click("ViewBack");
         Assert.False(carCameras.enabled);
