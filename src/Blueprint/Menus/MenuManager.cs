@@ -55,10 +55,7 @@ namespace WelbeVel.Menus
         {
             if (closeAllMenu)
             {
-                for (int i = 0; i < menus.Count; i++)
-                {
-                    HideMenu(i);
-                }
+                HideAllMenus();
             }
             Menu menu = menus[menuIndex];
             menu.menu.SetActive(true);
@@ -82,10 +79,7 @@ namespace WelbeVel.Menus
 
         public void CloseAllMenus()
         {
-            for (int i = 0; i < menus.Count; i++)
-            {
-                HideMenu(i);
-            }
+            HideAllMenus();
             history.Clear();
         }
 
@@ -106,7 +100,7 @@ namespace WelbeVel.Menus
         // Opens the message menu of that type with the text; its buttons run the actions.
         public void MessageBox(string message, MessageType messageType, UnityAction onConform, UnityAction onCancel)
         {
-            int index = menus.FindIndex(m => m.menu.GetComponent<MessageMenu>() != null && m.menu.GetComponent<MessageMenu>().messageType == messageType);
+            int index = menus.FindIndex(m => m.menu.GetComponent<MessageMenu>() is MessageMenu menu && menu.messageType == messageType);
             MessageMenu messageMenu = OpenMenu(index).menu.GetComponent<MessageMenu>();
             messageMenu.message = message;
             if (onConform != null)
@@ -116,6 +110,14 @@ namespace WelbeVel.Menus
             if (onCancel != null)
             {
                 messageMenu.onCancelClick.AddListener(onCancel);
+            }
+        }
+
+        void HideAllMenus()
+        {
+            for (int i = 0; i < menus.Count; i++)
+            {
+                HideMenu(i);
             }
         }
 
