@@ -55,13 +55,16 @@ public class MainMenuTests : GameTest
         Assert.False(Active("BuyConfirm"));
         Click("InsufficientFundsOK");
 
-        Data.AddMoney(20000);
+        Data.AddMoney(62500);
         Click("Buy");
         Assert.Equal("Do you want to spend $12500", Text("BuyConfirmText"));
+        Click("BuyConfirmCancel");
+        Click("Next");
+        Click("Buy");
         Click("BuyConfirmOK");
-        Assert.Equal(7500, Data.totalmoney);
-        Assert.Equal(new List<int> { 1 }, Data.purchasedCars);
-        Assert.Equal(1, PlayerPrefs.GetInt("currentCarNumber", 0));
+        Assert.Equal(12500, Data.totalmoney);
+        Assert.Equal(new List<int> { 2 }, Data.purchasedCars);
+        Assert.Equal(2, PlayerPrefs.GetInt("currentCarNumber", 0));
         Assert.True(Active("Selected"));
         Assert.Equal(10.0, SocialService.achievements["achievement_BuyACar"]);
     }

@@ -1,3 +1,4 @@
+using System.Collections.Generic;
 using System.Linq;
 using UnityEngine;
 using UnityEngine.UI;
@@ -100,6 +101,11 @@ public class MenuTests : GameTest
         Assert.Equal(Color.white, rows[0].nickName.color);
         Assert.NotEqual(rows[0].background.color, rows[1].background.color);
 
+        SocialService.boards["board_hard_1"] = new Dictionary<string, long> { { "p3", 90500 } };
+        Click("LeaderboardBack");
+        Click("Leaderboardhard");
+        Assert.Equal(new[] { "Bob" }, Host.FindAll<LeaderboardRow>().Where(r => r.gameObject.activeSelf).Select(r => r.nickName.text));
+
         Click("LogOut");
         Assert.False(Social.localUser.authenticated);
         SocialService.boards["board_easy_1"].Remove("player");
@@ -123,6 +129,10 @@ public class MenuTests : GameTest
         Click("LeaderboardBack");
         Click("Leaderboardhard");
         Assert.Equal("Error retrieving leaderboard", Text("FailToConnectText"));
+        Click("FailToConnectOK");
+        Click("LeaderboardBack");
+        Click("Leaderboardeasy");
+        Assert.False(Active("FailToConnect"));
     }
 
     [Fact]

@@ -57,6 +57,8 @@ public class ParkingGameTests : GameTest
         ParkIn("Spot2");
         Host.Wait(3.5f);
         Assert.Equal(500, GameData.instance.totalmoney);
+        Car.damageHitCost = 20;
+        Host.Hit(Collider(car), Collider("Cone"));
         Assert.True(Active("MissionCompleteMenu"));
         Assert.Equal(GameManager.GameState.MissionComplete, GameManager.instance.state.currentState);
     }
@@ -123,12 +125,17 @@ public class ParkingGameTests : GameTest
         Assert.Equal(19.4f, Car.health, 3);
         Assert.False(Car.doVibrate);
 
+        ParkIn("Spot1");
+        Click("Handbrake");
+        Host.Wait(3.5f);
+        ParkIn("Spot2");
         Car.damageHitCost = 20;
-        Host.Wait(0.5f);
         Host.Hit(Collider(car), Collider("Cone"));
         Assert.Equal(0, Car.health);
+        Host.Wait(3.5f);
         Assert.Equal(GameManager.GameState.GameOver, GameManager.instance.state.currentState);
         Assert.True(Active("GameOverMenu"));
+        Assert.Equal(0, GameData.instance.totalmoney);
     }
 
     [Fact]
@@ -201,8 +208,12 @@ public class ParkingGameTests : GameTest
         Assert.False(Active("ConeIconHolder"));
         Assert.Equal(-0.405f, cone.warningIcon.position.y, 3);
 
+        Touch(car, "Cone");
+        Host.Wait(1.5f);
         Host.Hit(Collider("CarBody"), Collider("Cone"));
+        Part(car, "Cone");
         Assert.True(cone.destroyed);
+        Assert.False(Active("ConeIconHolder"));
         Assert.False(Active("ConeWarningIcon"));
     }
 

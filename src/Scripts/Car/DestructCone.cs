@@ -26,8 +26,6 @@ public class DestructCone : Destructible {
 
     public override void OnCollisionEnter(Collision coll)
     {
-        base.OnCollisionEnter(coll);
-        
         if (coll.gameObject.tag == "Car_Coll" && !destroyed)
         {
             warningIcon.DOKill();
@@ -36,6 +34,8 @@ public class DestructCone : Destructible {
             warningIcon.gameObject.SetActive(false);
             warningIcon.DOKill();
         }
+        
+        base.OnCollisionEnter(coll);
     }
 
     public override void OnTriggerEnter(Collider coll)

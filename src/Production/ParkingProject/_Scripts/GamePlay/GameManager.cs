@@ -67,6 +67,10 @@ public class GameManager : Singleton<GameManager>
 
     void MissionComplete()
     {
+        if (state.currentState != GameState.GameInProgress)
+        {
+            return;
+        }
         state.currentState = GameState.MissionComplete;
         GameData.instance.AddMoney(mission.reward);
         MenuManager.instance.OpenMenu(missionCompleteMenu, true);
@@ -74,6 +78,10 @@ public class GameManager : Singleton<GameManager>
 
     public void GameOver(GameOverType type)
     {
+        if (state.currentState != GameState.GameInProgress)
+        {
+            return;
+        }
         Debug.Log("Game over: " + type);
         state.currentState = GameState.GameOver;
         MenuManager.instance.OpenMenu(gameOverMenu, true);

@@ -228,7 +228,7 @@ public class GarageMenu : MonoBehaviour , IMenuActive
         {
             MessageMenu message = MenuManager.instance.OpenMenu(buyConfirm, false, true).menu.GetComponent<MessageMenu>();
             message.message = "Do you want to spend $" + shopItem.softCost;
-            message.conformButton.onClick.AddListener(() => { BuyItem(value); });
+            message.onConformClick.AddListener(() => { BuyItem(value); });
         }
         else
         {

@@ -196,9 +196,6 @@ public class LeaderboardMenu : ScrollMenu, IMenuActive , IMenuInActive
     public void MenuActive()
     {
         SetRowsActive(ref rows, false);
-        if (currentBoard != -1) {
-            LoadScores(currentBoard);
-        }
     }
 
 

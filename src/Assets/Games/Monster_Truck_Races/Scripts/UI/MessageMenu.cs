@@ -70,6 +70,7 @@ public class MessageMenu : MonoBehaviour {
                 {
                     onCancelClick.Invoke();
                     onCancelClick.RemoveAllListeners();
+                    onConformClick.RemoveAllListeners();
                 }
             });
         }
