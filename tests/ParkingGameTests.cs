@@ -152,6 +152,14 @@ public class ParkingGameTests : GameTest
         Assert.False(carCameras.enabled);
         Assert.Same(Car.cameraSettings[0].target, Camera.main.GetComponent<SmoothFollow>().target);
         Assert.Equal(5, Camera.main.GetComponent<SmoothFollow>().distance);
+
+        Car.cameraSettings = new[] { Car.cameraSettings[2], Car.cameraSettings[0] };
+        Click("ViewBack");
+        Assert.False(carCameras.enabled);
+        Assert.Same(Car.cameraSettings[1].target, Camera.main.GetComponent<SmoothFollow>().target);
+        Click("ViewTop");
+        Assert.True(carCameras.enabled);
+        Assert.Same(Car.cameraSettings[0].target, carCameras.target);
     }
 
     [Fact]

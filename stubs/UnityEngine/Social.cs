@@ -111,7 +111,7 @@ namespace UnityEngine
                     return;
                 }
                 scores = board.OrderBy(s => s.Value).Select((s, i) => (IScore)new Score { userID = s.Key, value = s.Value, rank = i + 1 }).ToArray();
-                localUserScore = scores.FirstOrDefault(s => s.userID == SocialService.localUserID) ?? new Score { userID = SocialService.localUserID };
+                localUserScore = scores.FirstOrDefault(s => s.userID == SocialService.localUserID);
                 callback(true);
             }
         }

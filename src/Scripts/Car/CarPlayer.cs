@@ -238,7 +238,7 @@ public class CarPlayer : MonoBehaviour {
 
     public virtual void SetCamera()
     {
-        switch (currentCamera)
+        switch ((int)currentCameraSettings.camType)
         {
             case 0:
                 SetCameraBack();
@@ -269,7 +269,7 @@ public class CarPlayer : MonoBehaviour {
         {
             if (cameraSettings[i].camType == camType)
             {
-                currentCamera = (int)camType;
+                currentCamera = i;
                 SetCamera();
                 return;
             }

@@ -144,7 +144,7 @@ public class LeaderboardMenu : ScrollMenu, IMenuActive , IMenuInActive
         }
 
 
-        var user = FindUser(users, highScore.localUserScore.userID);
+        var user = highScore.localUserScore != null ? FindUser(users, highScore.localUserScore.userID) : null;
         playerNickName.text = user != null ? user.userName : "-";
 
         if (highScore.localUserScore != null)
@@ -175,7 +175,7 @@ public class LeaderboardMenu : ScrollMenu, IMenuActive , IMenuInActive
             LeaderboardRow row = CreateRowsIfNotExist(leaderboardRow, rows, i, scrollRect, rowBackGroundColors);
             row.gameObject.SetActive(true);
             //player is the same
-            if (highScore.scores[i].userID == highScore.localUserScore.userID)
+            if (highScore.localUserScore != null && highScore.scores[i].userID == highScore.localUserScore.userID)
             {
                 row.SetColor(selecedColor);
             } else {
