@@ -96,7 +96,7 @@ namespace UnityEngine
             public int rank { get; set; }
         }
 
-        // Ranked by time, smaller first; the local user's score has rank 0 when the player has none.
+        // Ranked by time, smaller first; the local user has no score when the player is not on the board.
         class Leaderboard : ILeaderboard
         {
             public string id { get; set; }
