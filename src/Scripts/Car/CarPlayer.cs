@@ -238,15 +238,15 @@ public class CarPlayer : MonoBehaviour {
 
     public virtual void SetCamera()
     {
-        switch ((int)currentCameraSettings.camType)
+        switch (currentCameraSettings.camType)
         {
-            case 0:
+            case CamPos.Back:
                 SetCameraBack();
                 break;
-            case 1:
+            case CamPos.Front:
                 SetCameraTopFront();
                 break;
-            case 2:
+            case CamPos.Top:
                 SetCameraTopFront();
                 break;
         }
